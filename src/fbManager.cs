@@ -93,7 +93,6 @@ public class fbManager : MonoBehaviour {
         {
 			getUserData.profilePic = result.Texture;
         }
-        HandleResult(result);
     }
 
     void OnInitComplete()

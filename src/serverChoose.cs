@@ -5,12 +5,13 @@ public class serverChoose : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+		StartCoroutine(loadServersList());
 	}
 	
 	/// <summary>
 	/// Picks the first row whose third column matches the transport. On WebGL that is "wss" for
 	/// https or facebook sources and "ws" otherwise. Every other platform uses "socket". source is
-	/// fixed to "https" here.
+	/// fixed to "https" here. The row's address and port go to SuperNetwokManager, so Play connects there.
 	/// </summary>
 	IEnumerator loadServersList(){
     	string url = "https://fbapps.example/zombio/servers.php";
@@ -36,6 +37,8 @@ public class serverChoose : MonoBehaviour {
 					if(cols[2]=="socket") ok = true;
 				}
 				if(ok){
+					SuperNetwokManager.instance.networkAddress = cols[0];
+					SuperNetwokManager.instance.networkPort = int.Parse(cols[1]);
 					break;
 				}
 			}

@@ -1,0 +1,3 @@
+// A query waiting in mysqlconnector's queue.
+public class singlequery {
+}
