@@ -130,8 +130,8 @@ public static class Scene
         Engine.Frame();
     }
 
-    // The screen: shown texts and panels, the sound button, the camera, and the zombies and stains,
-    // or in the steering scene the agents.
+    // The screen: shown texts and panels, the sound button, the camera, and the zombies, brains and
+    // stains, or in the steering scene the agents.
     public static void Print()
     {
         foreach (Text t in Object.FindObjectsOfType<Text>()) Console.WriteLine(t.name + ": " + t.text);
@@ -145,8 +145,9 @@ public static class Scene
             string skins = string.Join(",", z.GetComponent<zombieSwitcher>().zombies.Where(s => s.activeSelf).Select(s => s.name));
             Console.WriteLine("zombie " + z.name + " at " + z.transform.position + " skin " + skins);
         }
+        if (!steering) Console.WriteLine("brains at " + string.Join(" ", Object.FindObjectsOfType<NetworkIdentity>().Where(i => i.tag == "Brain").Select(i => i.transform.position)));
         foreach (randombloodstain s in Object.FindObjectsOfType<randombloodstain>())
-            Console.WriteLine("stain at " + s.transform.position + " " + s.GetComponentInChildren<MeshRenderer>().material.name);
+            Console.WriteLine("stain at " + s.transform.position + " " + s.GetComponentInChildren<MeshRenderer>().material?.name);
         foreach (SteeringAgent a in steering ? Object.FindObjectsOfType<SteeringAgent>() : new SteeringAgent[0])
             Console.WriteLine("agent " + a.name + " at " + a.transform.position);
     }

@@ -63,7 +63,7 @@ namespace Facebook.Unity
         public static void LogInWithReadPermissions(IEnumerable<string> permissions, Action<ILoginResult> callback)
         {
             string setting = Environment.GetEnvironmentVariable("FB_USER");
-            Result result = new Result { Cancelled = setting == null, RawResult = setting == null ? "{\"cancelled\":true}" : "{}" };
+            Result result = new Result { Cancelled = setting == null };
             if (setting != null)
             {
                 user = setting.Split(';');
