@@ -11,7 +11,8 @@ public class serverChoose : MonoBehaviour {
 	/// <summary>
 	/// Picks the first row whose third column matches the transport. On WebGL that is "wss" for
 	/// https or facebook sources and "ws" otherwise. Every other platform uses "socket". source is
-	/// fixed to "https" here. The row's address and port go to SuperNetwokManager, so Play connects there.
+	/// fixed to "https" here.
+	/// The picked row's address and port go to SuperNetwokManager, so Play connects there.
 	/// </summary>
 	IEnumerator loadServersList(){
     	string url = "https://fbapps.example/zombio/servers.php";

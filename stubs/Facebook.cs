@@ -55,10 +55,12 @@ namespace Facebook.Unity
         public static void Init(Action onInitComplete, Action<bool> onHideUnity)
         {
             IsInitialized = true;
-            Engine.After(0, onInitComplete);
+            answer(onInitComplete);
         }
 
         public static void ActivateApp() { }
+
+        static void answer(Action act) => Engine.After(Engine.step / 2, act);
 
         public static void LogInWithReadPermissions(IEnumerable<string> permissions, Action<ILoginResult> callback)
         {
@@ -70,7 +72,7 @@ namespace Facebook.Unity
                 AccessToken.CurrentAccessToken = new AccessToken { UserId = user[0] };
                 Debug.Log("Facebook: signed in as " + user[0]);
             }
-            Engine.After(0, () => callback(result));
+            answer(() => callback(result));
         }
 
         public static void LogOut()
@@ -91,13 +93,13 @@ namespace Facebook.Unity
                 result.ResultDictionary["first_name"] = user[1];
                 if (user.Length > 2 && user[2] != "") result.ResultDictionary["email"] = user[2];
             }
-            Engine.After(0, () => callback(result));
+            answer(() => callback(result));
         }
 
         public static void AppRequest(string message, IEnumerable<string> to, IEnumerable<object> filters, IEnumerable<string> excludeIds, int? maxRecipients, string data, string title, Action<IAppRequestResult> callback)
         {
             Result result = new Result { Cancelled = !IsLoggedIn, RawResult = IsLoggedIn ? "{\"from\":\"" + user[0] + "\",\"message\":\"" + message + "\"}" : "{\"cancelled\":true}" };
-            Engine.After(0, () => callback(result));
+            answer(() => callback(result));
         }
     }
 }
