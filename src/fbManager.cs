@@ -15,6 +15,7 @@ public class fbManager : MonoBehaviour {
         if (fbManager.instance != null)
         {
             Destroy(this);
+            return;
         }
         fbManager.instance = this;
         FB.Init(this.OnInitComplete, this.OnHideUnity);
@@ -74,7 +75,7 @@ public class fbManager : MonoBehaviour {
 	/// first_name is read unconditionally, but email only when the result contains it.
 	/// </summary>
 	protected void HandleMeResult(IGraphResult result) {
-		if (result == null || result.Cancelled)
+		if (result == null || result.Cancelled || !string.IsNullOrEmpty(result.Error))
 		{
 			return;
 		}

@@ -3,6 +3,7 @@ using System.Collections;
 using Facebook.Unity;
 using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
+using System.Globalization;
 
 public class getUserData : MonoBehaviour {
 
@@ -62,7 +63,7 @@ public class getUserData : MonoBehaviour {
 				hordemax = int.Parse(cols[2]);
 				best_time = int.Parse(cols[3]);
 				plays = int.Parse(cols[4]);
-				level = Mathf.FloorToInt(float.Parse(cols[5]));
+				level = Mathf.FloorToInt(float.Parse(cols[5], CultureInfo.InvariantCulture));
 				break;
 			}
 			// A negative level is shown as 0.
@@ -97,7 +98,7 @@ public class getUserData : MonoBehaviour {
 				hordemax = int.Parse(cols[2]);
 				best_time = int.Parse(cols[3]);
 				plays = int.Parse(cols[4]);
-				float l = float.Parse(cols[5]);
+				float l = float.Parse(cols[5], CultureInfo.InvariantCulture);
 				level = Mathf.FloorToInt(l);
 				break;
 			}

@@ -45,7 +45,7 @@ public class marketingToolBox : MonoBehaviour {
 	}
 	public void RateMe(){
 		// The app counts as rated as soon as the store page is opened.
-		Application.OpenURL("market://details?id="+appname+"/");
+		Application.OpenURL("market://details?id="+appname);
 		PlayerPrefs.SetInt("rated",1);
 	}
 }

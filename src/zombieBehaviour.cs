@@ -259,7 +259,7 @@ public class zombieBehaviour : NetworkBehaviour
     [Server]
     public void CallSpawn(int horde,zombieBehaviour lead)
     {
-        if (hordemembers > maxHorde) {
+        if (hordemembers >= maxHorde) {
 
             return;
         }
@@ -268,9 +268,11 @@ public class zombieBehaviour : NetworkBehaviour
 
 
 
-         // The member count has already been raised at this point.
+         // The member count has already been raised at this point, so a bot horde at its cap
+         // takes it back.
          if (isBOT && hordemembers > maxHorde / 3)
         {
+            hordemembers = hordemembers-1;
 
             return;
         }

@@ -37,8 +37,8 @@ public class HordeTests
             leader.CallSpawn();
             bot.CallSpawn();
         }
-        Assert.Equal(31, Play.Zombies(z => z.hordeid == leader.hordeid && !z.isLeader).Length);
-        Assert.Equal(10, Play.Zombies(z => z.hordeid == bot.hordeid && !z.isLeader).Length);
+        Assert.Equal(30, Play.Zombies(z => z.hordeid == leader.hordeid && !z.isLeader).Length);
+        Assert.Equal((10, 10), (Play.Zombies(z => z.hordeid == bot.hordeid && !z.isLeader).Length, bot.hordemembers));
     }
 
     [Fact]

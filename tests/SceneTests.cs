@@ -82,7 +82,7 @@ public class SceneTests
             if (Play.Shown("RatePanel")) prompts.Add(launch);
         }
         Assert.Equal(new[] { 4, 13, 26, 51 }, prompts);
-        Assert.Contains("open market://details?id=APPNAME/", Play.Output(() => Play.Press("Marketing", "RateMe")));
+        Assert.Equal("open market://details?id=APPNAME", Play.Output(() => Play.Press("Marketing", "RateMe")).Trim());
         PlayerPrefs.SetInt("play", 3);
         Play.Game();
         Assert.False(Play.Shown("RatePanel"));

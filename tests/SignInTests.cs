@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Net;
 using System.Net.Sockets;
 using UnityEngine;
@@ -31,9 +32,13 @@ public class SignInTests
     public void FacebookSignInFillsTheProfileAndStatsAndTheNextLaunchSignsInByItself()
     {
         PlayerPrefs.DeleteAll();
+        // The level 3.7 reads the same where the decimal separator is a comma.
+        CultureInfo was = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         Launch("1001;Ann;", null);
         Play.Press("Facebook", "CallFBLogin");
         Engine.Run(0.5f);
+        CultureInfo.CurrentCulture = was;
         Assert.Equal(("Ann", true, "facebook", "1001"), (Name(), Play.Shown("InvitePanel"), PlayerPrefs.GetString("social"), SuperNetwokManager.instance.userId));
         Assert.Equal(120, Scene.named["UserData"].GetComponent<getUserData>().brains);
         Assert.Equal("3", Play.Text("Level"));
