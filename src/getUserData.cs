@@ -22,7 +22,7 @@ public class getUserData : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
  		// The volume is stored as an integer, so only whole values are restored.
- 		if(PlayerPrefs.HasKey("volume")) AudioListener.volume = (float) PlayerPrefs.GetInt("volume");
+ 		if(PlayerPrefs.HasKey("volume")) AudioListener.volume = PlayerPrefs.GetInt("volume");
 		StartCoroutine(loadUserDataFB());
 		// Both loaders wait for their own sign-in. If both succeed, the later response overwrites
 		// the fields.

@@ -559,7 +559,7 @@ public class zombieBehaviour : NetworkBehaviour
 
         Vector3 pos = transform.position;
         pos.y = 0;
-        GameObject stain = (GameObject)Instantiate(stainPrefab, pos, stainPrefab.transform.rotation);
+        GameObject stain = Instantiate(stainPrefab, pos, stainPrefab.transform.rotation);
         NetworkServer.Spawn(stain);
 
         SuperNetwokManager.instance.cachez.Remove(gameObject);
@@ -577,7 +577,7 @@ public class zombieBehaviour : NetworkBehaviour
 
         Vector3 pos = transform.position;
         pos.y = 0.0001f;
-        GameObject stain = (GameObject)Instantiate(stainPrefab, pos,stainPrefab.transform.rotation);
+        GameObject stain = Instantiate(stainPrefab, pos,stainPrefab.transform.rotation);
        NetworkServer.Spawn(stain);
 
         SuperNetwokManager.instance.cachez.Remove(gameObject);
@@ -618,7 +618,7 @@ public class zombieBehaviour : NetworkBehaviour
         // and the game-over screen.
         if (isClient)
         {
-            GameObject deadstain = Instantiate(skull) as GameObject;
+            GameObject deadstain = Instantiate(skull);
             deadstain.transform.position = this.transform.position;
             
             if (isLeader && isLocalPlayer)
