@@ -39,11 +39,9 @@ public class gameStatus : MonoBehaviour {
         {
             localleader = SuperNetwokManager.localLeader.GetComponent<zombieBehaviour>();
         }
-        int h = localleader.hordemembers;
 
             TTL += Time.deltaTime;
         
-        if (h <= 0) h = 1;
         kills.text = "z kills: "+localleader.killed;
         // The horde count includes the leader, so 0 members shows "horde: 1".
         Horde.text = "horde: "+(localleader.hordemembers+1);

@@ -98,8 +98,7 @@ public class getUserData : MonoBehaviour {
 				hordemax = int.Parse(cols[2]);
 				best_time = int.Parse(cols[3]);
 				plays = int.Parse(cols[4]);
-				float l = float.Parse(cols[5], CultureInfo.InvariantCulture);
-				level = Mathf.FloorToInt(l);
+				level = Mathf.FloorToInt(float.Parse(cols[5], CultureInfo.InvariantCulture));
 				break;
 			}
 			if(level < 0) level = 0;

@@ -46,8 +46,7 @@ public class setupCamera : MonoBehaviour {
             int hm = cam.target.GetComponent<zombieBehaviour>().hordemembers;
             // The target size grows with the square root of horde size. With 8 and 4, 16 members
             // gives 8*(1+4/32)=9. SmoothStep at t=.1 moves about 2.8% of the gap per frame.
-            var sizeCamRaw = Mathf.SmoothStep(Camera.main.orthographicSize, startCameraZoom * (1 + (Mathf.Sqrt(hm) / (startCameraZoom * multiplier))), .1f);
-            Camera.main.orthographicSize = sizeCamRaw;
+            Camera.main.orthographicSize = Mathf.SmoothStep(Camera.main.orthographicSize, startCameraZoom * (1 + (Mathf.Sqrt(hm) / (startCameraZoom * multiplier))), .1f);
         }
     }
 }

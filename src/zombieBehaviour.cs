@@ -241,8 +241,7 @@ public class zombieBehaviour : NetworkBehaviour
         {
         
 
-            NetworkInstanceId leaderRef = new NetworkInstanceId(leaderId);
-            leader = ClientScene.FindLocalObject(leaderRef);
+            leader = ClientScene.FindLocalObject(new NetworkInstanceId(leaderId));
             if (leader != null)
             {
                 name = hordeid + "-" + leader.GetComponent<zombieBehaviour>().hordemembers;
@@ -363,7 +362,7 @@ public class zombieBehaviour : NetworkBehaviour
             // the leader included, removes itself.
             selfDestructTimer -= Time.deltaTime;
         }
-        if (leaderbh.GetComponent<zombieBehaviour>().isBOT && leaderbh.selfDestructTimer<0)  {
+        if (leaderbh.isBOT && leaderbh.selfDestructTimer<0)  {
             CmdKillme();
         }
         // Only leaders accumulate foodcount, because EatBrain is always called on the leader.
@@ -550,10 +549,9 @@ public class zombieBehaviour : NetworkBehaviour
         {
 
 
-            zombieBehaviour leaderBehaviour = leader.GetComponent<zombieBehaviour>();
             // Losing a follower shrinks the leader's count, which feeds back into speed and
             // strength.
-            leaderBehaviour.hordemembers--;
+            leader.GetComponent<zombieBehaviour>().hordemembers--;
         }
 
 
